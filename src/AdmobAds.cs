@@ -38,8 +38,7 @@ public class AdmobAds : MonoBehaviour
     public void loadAdMobRewardVideo()
     {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        // The video instance is shared, so each call adds one more handler and one more 5000-coin
-        // grant per reward.
+        rewardBasedVideo.OnAdRewarded -= new EventHandler<Reward>(HandleRewardBasedVideoClosed);
         rewardBasedVideo.OnAdRewarded +=new EventHandler<Reward>(HandleRewardBasedVideoClosed);
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, AdsIds.admobRewardId);
