@@ -23,7 +23,7 @@ public class GameContext : MonoBehaviour
     public void GetDia(string productId)
     {
         string kind = productId;
-        int amount = 1;
+        int amount;
         int dot = productId.IndexOf('.');
         if (dot > 0 && int.TryParse(productId.Substring(0, dot), out amount))
         {
