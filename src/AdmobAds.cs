@@ -210,6 +210,8 @@ public class AdmobAds : MonoBehaviour
 
     public void loadAdMobInterstitial()
     {
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -218,6 +220,8 @@ public class AdmobAds : MonoBehaviour
 
     public void loadAdMobInterstitial2()
     {
+        if (interstitial2 != null)
+            interstitial2.Destroy();
         interstitial2 = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial2.LoadAd(request);
@@ -225,6 +229,8 @@ public class AdmobAds : MonoBehaviour
     }
     public void loadAdMobInterstitial0()
     {
+        if (interstitial0 != null)
+            interstitial0.Destroy();
         interstitial0 = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial0.LoadAd(request);

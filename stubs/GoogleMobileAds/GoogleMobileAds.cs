@@ -132,6 +132,15 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
+        /// Releases the ad: it is no longer loaded and raises no more events.
+        /// </summary>
+        public void Destroy()
+        {
+            fill.UseUp();
+            OnAdClosed = null;
+        }
+
+        /// <summary>
         /// The player closes the interstitial on screen, if there is one.
         /// </summary>
         public static void CloseOnScreen()
