@@ -38,8 +38,8 @@ public class AdmobAds : MonoBehaviour
     public void loadAdMobRewardVideo()
     {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        rewardBasedVideo.OnAdRewarded -= new EventHandler<Reward>(HandleRewardBasedVideoClosed);
-        rewardBasedVideo.OnAdRewarded +=new EventHandler<Reward>(HandleRewardBasedVideoClosed);
+        rewardBasedVideo.OnAdRewarded -= new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
+        rewardBasedVideo.OnAdRewarded +=new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, AdsIds.admobRewardId);
     }
@@ -47,7 +47,7 @@ public class AdmobAds : MonoBehaviour
     /// Runs on OnAdRewarded, so coins are given only for a finished video; the next video is
     /// requested at once.
     /// </summary>
-    public void HandleRewardBasedVideoClosed(object sender, System.EventArgs args)
+    public void HandleRewardBasedVideoRewarded(object sender, System.EventArgs args)
     {
         GameInterface.gameInterface.AddCoins(5000);
         AdRequest request = new AdRequest.Builder().Build();
@@ -215,7 +215,7 @@ public class AdmobAds : MonoBehaviour
         interstitial = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
-        interstitial.OnAdClosed += HandleOnAdOpened;
+        interstitial.OnAdClosed += HandleOnAdClosed;
     }
 
     public void loadAdMobInterstitial2()
@@ -225,7 +225,7 @@ public class AdmobAds : MonoBehaviour
         interstitial2 = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial2.LoadAd(request);
-        interstitial2.OnAdClosed += HandleOnAdOpened;
+        interstitial2.OnAdClosed += HandleOnAdClosed;
     }
     public void loadAdMobInterstitial0()
     {
@@ -234,7 +234,7 @@ public class AdmobAds : MonoBehaviour
         interstitial0 = new InterstitialAd(INTERSID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial0.LoadAd(request);
-        interstitial0.OnAdClosed += HandleOnAdOpened;
+        interstitial0.OnAdClosed += HandleOnAdClosed;
     }
     public void InitEvent(System.Action action)
     {
@@ -266,7 +266,7 @@ public class AdmobAds : MonoBehaviour
     /// Subscribed to OnAdClosed on every interstitial. Runs the game's callback at most once per
     /// show, since clearing bShowAdmobIng here stops CheckTimeOut from invoking it again.
     /// </summary>
-    public void HandleOnAdOpened(object sender, System.EventArgs args)
+    public void HandleOnAdClosed(object sender, System.EventArgs args)
     {
         if (bShowAdmobIng)
         {
@@ -274,7 +274,7 @@ public class AdmobAds : MonoBehaviour
             {
                 bShowAdmobIng = false;
                 OnEventTrg.Invoke();
-                Debug.Log("HandleOnAdOpened +OnEventTrg");
+                Debug.Log("HandleOnAdClosed +OnEventTrg");
             }
         }
     }
