@@ -38,8 +38,8 @@ public class AdmobAds : MonoBehaviour
     public void loadAdMobRewardVideo()
     {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        rewardBasedVideo.OnAdRewarded -= new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
-        rewardBasedVideo.OnAdRewarded +=new EventHandler<Reward>(HandleRewardBasedVideoRewarded);
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, AdsIds.admobRewardId);
     }
@@ -61,8 +61,8 @@ public class AdmobAds : MonoBehaviour
             Debug.Log("ShowAdMobRewardVideoShowAdMobRewardVideoShowAdMobRewardVideo");
             rewardBasedVideo.Show();
             // The next video is requested on both paths so a later call may find one loaded.
-            AdRequest request1 = new AdRequest.Builder().Build();
-            rewardBasedVideo.LoadAd(request1, AdsIds.admobRewardId);
+            AdRequest request = new AdRequest.Builder().Build();
+            rewardBasedVideo.LoadAd(request, AdsIds.admobRewardId);
             return true;
         }
         else
@@ -77,9 +77,8 @@ public class AdmobAds : MonoBehaviour
     {
         try
         {
-            string adUnitId = BANNERID; 
             // Each call replaces _bannerView with a new banner.
-            _bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
+            _bannerView = new BannerView(BANNERID, AdSize.Banner, AdPosition.Bottom);
             AdRequest request = new AdRequest.Builder().Build();
             _bannerView.LoadAd(request);
         }

@@ -169,7 +169,7 @@ public class StoreClass : MonoBehaviour, IStoreListener
             }
             else
             {
-                MessageWindow.Instance.ShowMessage(String.Format("Invalid receipt, not unlocking content"));
+                MessageWindow.Instance.ShowMessage("Invalid receipt, not unlocking content");
                 Debug.Log("Invalid receipt, not unlocking content");
             }
 
@@ -179,7 +179,7 @@ public class StoreClass : MonoBehaviour, IStoreListener
         }
         catch (IAPSecurityException)
         {
-            MessageWindow.Instance.ShowMessage(String.Format("Invalid receipt, not unlocking content"));
+            MessageWindow.Instance.ShowMessage("Invalid receipt, not unlocking content");
             Debug.Log("Invalid receipt, not unlocking content");
             return PurchaseProcessingResult.Complete;
         }
@@ -212,13 +212,13 @@ public class StoreClass : MonoBehaviour, IStoreListener
             }
             else
             {
-                Debug.Log(String.Format("no available product"));
-                MessageWindow.Instance.ShowMessage(String.Format("no available product"));
+                Debug.Log("no available product");
+                MessageWindow.Instance.ShowMessage("no available product");
             }
         }
         else
         {
-            Debug.Log(String.Format("m_Controller is null"));
+            Debug.Log("m_Controller is null");
 
             MessageWindow.Instance.ShowMessage("Sorry, we can't complete your transaction at present.");
         }
