@@ -45,11 +45,11 @@ public class SocialAndroid : MonoBehaviour
             // other value submits achievements.
             if (showType == 0)
             {
-                submitScorex();
+                submitScore();
             }
             else
             {
-                SubmitAchievementE();
+                SubmitAchievements();
             }
         }
     }
@@ -95,7 +95,7 @@ public class SocialAndroid : MonoBehaviour
         tmptype = type;
         if (PlayGamesPlatform.Instance.IsAuthenticated())
         {
-            submitScorex();
+            submitScore();
         }
         else
         {
@@ -104,7 +104,7 @@ public class SocialAndroid : MonoBehaviour
 
     }
 
-    private void submitScorex()
+    private void submitScore()
     {
         // Only type 1 posts a score; type 0 does nothing.
         switch (tmptype)
@@ -125,7 +125,7 @@ public class SocialAndroid : MonoBehaviour
         cjmaxLevel = maxLevel;
         if (PlayGamesPlatform.Instance.IsAuthenticated())
         {
-            SubmitAchievementE();
+            SubmitAchievements();
         }
         else
         {
@@ -133,7 +133,7 @@ public class SocialAndroid : MonoBehaviour
         }
     }
 
-    public void SubmitAchievementE()
+    public void SubmitAchievements()
     {
         // The thresholds are strict, so level 5 reports nothing and level 25 reports the first
         // three. The level itself is passed as the progress value.
