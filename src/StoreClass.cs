@@ -113,12 +113,12 @@ public class StoreClass : MonoBehaviour, IStoreListener
         }
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         // A product purchase attempt did not succeed. Check failureReason for more detail. Consider sharing 
         // this reason with the user to guide their troubleshooting actions.
-        Debug.Log(String.Format("purchase failed of reason : {0}", p));
-        MessageWindow.Instance.ShowMessage(String.Format("purchase failed of reason : {0}", p));
+        Debug.Log(String.Format("purchase failed of reason : {0}", failureReason));
+        MessageWindow.Instance.ShowMessage(String.Format("purchase failed of reason : {0}", failureReason));
     }
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
